@@ -1,0 +1,16 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents the gender of the user.
+    /// </summary>
+    public enum Gender
+    {
+        /// <summary>
+        /// Unknown is the first member, so it is the enum's default value.
+        /// </summary>
+        Unknown,
+        Male,
+        Female,
+    }
+
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class RotateBehaviour : MonoBehaviour {
+
+	public Vector3 RotationAmount;
+
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Scaling by deltaTime makes RotationAmount degrees per second on each axis, independent
+		// of frame rate.
+		transform.Rotate(RotationAmount*Time.deltaTime);
+	}
+}
