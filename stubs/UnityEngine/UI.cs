@@ -1,0 +1,29 @@
+// Stand-in for the Unity engine's UI components: plain data that the host shows.
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+        public Color color = Color.white;
+    }
+
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+
+    public class Slider : Behaviour
+    {
+        public float value;
+    }
+
+    public class Toggle : Behaviour
+    {
+        public bool isOn;
+    }
+
+    public class Button : Behaviour
+    {
+    }
+}
