@@ -124,11 +124,11 @@ namespace UnityEngine
 
         internal static void Destroy(Object target)
         {
+            if (!target) return;
             target.destroyed = true;
-            var component = target as Component;
-            if (component != null)
+            if (target is Component)
             {
-                component.gameObject.components.Remove(component);
+                ((Component)target).gameObject.components.Remove((Component)target);
                 return;
             }
             var go = (GameObject)target;
