@@ -205,7 +205,7 @@ public static class Host
         var zombie = Make("Melty Zombie", z: 20);
         var body = zombie.AddComponent<CharacterController>();
         body.center = new Vector3(0, 1, 0);
-        body.radius = 0.6f;
+        body.radius = 0.8f;
         zombie.AddComponent<Animator>();
         zombie.AddComponent<AudioSource>();
         zombie.AddComponent<Rigidbody>();

@@ -100,7 +100,7 @@ public class AI : MonoBehaviour
             movingSpeed = 2.5f;
             if (!GetComponent<AudioSource>().isPlaying)
             {
-                GetComponent<AudioSource>().clip = attackAudio;
+                GetComponent<AudioSource>().clip = chaseAudio;
                 GetComponent<AudioSource>().Play();
             }
         }

@@ -120,7 +120,7 @@ public class GameController : MonoBehaviour
     {
         if (Input.GetButtonDown("Fire1") && Camera.main != null)
         {
-            var ray = Camera.main.ScreenPointToRay(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, 0)));
+            var ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width/2, Screen.height/2, 0));
             RaycastHit hit;
 
             if (Physics.Raycast(ray, out hit))
@@ -164,6 +164,7 @@ public class GameController : MonoBehaviour
 
     private void RespawnEnemy()
     {
+        ai.Invoke("Respawn", 0f);
     }
 
     public void AddScore()

@@ -41,6 +41,28 @@ public class GameTests : HostTest
     }
 
     [Fact]
+    public void ZombieWithin13PlaysItsChaseSound()
+    {
+        Do("set \"Melty Zombie\" Transform.position 0,0,10", "wait 0.1");
+        Assert.Equal("chase", Zombie.GetComponent<AudioSource>().clip.name);
+    }
+
+    [Fact]
+    public void Fire1WithTheZombieUnderTheCrosshairPrintsItsLine()
+    {
+        Do("set \"Melty Zombie\" Transform.position 0,0,10", "press Fire1");
+        Assert.Contains("DIE BITCH", Printed);
+    }
+
+    [Fact]
+    public void JumpBringsTheKilledZombieBackToItsStart()
+    {
+        Do("wait 1", "call GameController Die", "press Jump");
+        Assert.True(Zombie.GetComponent<AI>().alive);
+        Assert.Equal(20, Zombie.transform.position.z);
+    }
+
+    [Fact]
     public void HitsCountOncePer04sWithFadingBloodAndAfterFourThePlayerFallsIntoTheScores()
     {
         var blood = Get<Image>("Blood");

@@ -27,8 +27,6 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.rotation * Lens(position.x, position.y)); }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return transform.position + transform.rotation * (Lens(position.x, position.y) * position.z); }
-
         internal bool Sees(Vector3 point)
         {
             var p = Quaternion.Inverse(transform.rotation) * (point - transform.position);
