@@ -15,7 +15,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float Step = 1f / 60f;
+        const float Step = 1f / 60f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>>();
         static readonly List<Routine> routines = new List<Routine>();
@@ -75,7 +75,7 @@ namespace UnityEngine
             foreach (var b in Behaviours(false))
             {
                 b.started = true;
-                Send(b, "Start");
+                Call(b, "Start");
             }
             Broadcast("Update");
             foreach (var r in routines.ToList())
@@ -101,10 +101,10 @@ namespace UnityEngine
                 .OfType<MonoBehaviour>().Where(b => b.enabled && b.started == started).ToList();
         }
 
-        static void Broadcast(string message, params object[] args)
+        static void Broadcast(string message)
         {
             foreach (var b in Behaviours(true))
-                if (b && b.enabled && b.gameObject.activeInHierarchy) Send(b, message, args);
+                if (b && b.enabled && b.gameObject.activeInHierarchy) Call(b, message);
         }
 
         static void LoadScene()
@@ -117,7 +117,8 @@ namespace UnityEngine
             scenes.First(s => s.Key == name).Value();
             loading = false;
             foreach (var b in Find(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(b => !b.awoken).ToList()) Wake(b);
-            Broadcast("OnLevelWasLoaded", scenes.FindIndex(s => s.Key == name));
+            foreach (var b in Find(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(b => b.enabled).ToList())
+                Call(b, "OnLevelWasLoaded", scenes.FindIndex(s => s.Key == name));
         }
 
         static bool Kept(GameObject o) { return o.kept || o.transform.parent != null && Kept(o.transform.parent.gameObject); }
@@ -161,9 +162,9 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
-                Send(b, "Awake");
+                Call(b, "Awake");
             }
-            if (b.enabled) Send(b, "OnEnable");
+            if (b.enabled) Call(b, "OnEnable");
         }
 
         // Engine messages are found by name, public or not; an exception is logged, as the engine does.
@@ -177,8 +178,6 @@ namespace UnityEngine
             try { return method.Invoke(b, args); }
             catch (TargetInvocationException e) { Debug.Log(e.InnerException); return null; }
         }
-
-        static void Send(MonoBehaviour b, string name, params object[] args) { Call(b, name, args); }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
@@ -225,7 +224,7 @@ namespace UnityEngine
 
         static void SendTo(GameObject go, string message, object arg)
         {
-            foreach (var b in go.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) Send(b, message, arg);
+            foreach (var b in go.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) Call(b, message, arg);
         }
     }
 

@@ -29,7 +29,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return From(a.n - b.n); }
         public static Vector3 operator -(Vector3 a) { return From(-a.n); }
         public static Vector3 operator *(Vector3 a, float d) { return From(a.n * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return From(a.n / d); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
