@@ -27,8 +27,7 @@ public class Database : MonoBehaviour
         StringBuilder bodyBuiler = new StringBuilder();
 
         bodyBuiler.Append("{\"Nick\":\"");
-        // Nick is appended unescaped, so a quote or backslash in it produces invalid JSON.
-        bodyBuiler.Append(record.Nick);
+        bodyBuiler.Append(record.Nick.Replace("\\", "\\\\").Replace("\"", "\\\""));
         bodyBuiler.Append("\",\"Score\":");
         bodyBuiler.Append(record.Score);
         bodyBuiler.Append(",\"GameName\":\"");
@@ -73,9 +72,9 @@ public class Database : MonoBehaviour
         ScoresInfo scoreInfo = JsonToScoreInfo(jsonString);
 
         var scoreList = BuildScoreList(scoreInfo);
-        // Index is -1 when CurrentRecord is null, since BuildScoreList drops null entries and no
-        // record then matches; listeners must handle -1.
-        var currentRecordIndex = scoreList.FindIndex(x => x.Id == scoreInfo.CurrentRecord.Id);
+        // Index is -1 when CurrentRecord is null, since no record then matches; listeners must
+        // handle -1.
+        var currentRecordIndex = scoreList.FindIndex(x => scoreInfo.CurrentRecord != null && x.Id == scoreInfo.CurrentRecord.Id);
 
         if (OnScoreSaved != null)
         {

@@ -55,7 +55,7 @@ public class DogControl : MonoBehaviour {
 		{
 			state = State.Follow;
 		}
-		idling = true;
+		idling = (Player.transform.position - transform.position).magnitude > 30.0f;
 	}
 
 	void Follow()

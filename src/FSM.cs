@@ -123,7 +123,6 @@ public class FSM : MonoBehaviour {
 	void BackHome()
 	{
 		speed = 2.0f;
-		Moving ();
 
 		target = homePosition;
 

@@ -11,14 +11,13 @@ public class LookAtCameraBehaviour : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Camera.current is null outside a camera's render, so the frame is skipped.
-		if(Camera.current==null)
+		if(Camera.main==null)
 			return;
 		
 		// The camera's height is replaced by this object's own, so the object turns only around
 		// the vertical axis.
-		transform.LookAt(new Vector3(Camera.current.transform.position.x, 
+		transform.LookAt(new Vector3(Camera.main.transform.position.x, 
 			transform.position.y, 
-			Camera.current.transform.position.z));
+			Camera.main.transform.position.z));
 	}
 }

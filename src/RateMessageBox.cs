@@ -25,6 +25,8 @@ public class RateMessageBox : MonoBehaviour {
 	public void RatedGoodClicked()
 	{
         string url = AndroidRateURL;
+        if (Application.platform == RuntimePlatform.IPhonePlayer) url = iOSRateURL;
+        if (Application.platform == RuntimePlatform.WP8Player) url = WP8RateURL;
         Application.OpenURL(url);
 		// Deactivates this component's own object, which may differ from MessageBoxObject.
 		this.gameObject.SetActive (false);

@@ -40,8 +40,7 @@ public class cameraFollow : MonoBehaviour
 		}
 		else
 		{
-			// Uses -target.up as the up vector, the opposite of the smooth branch.
-			transform.LookAt(target, -target.up);
+			transform.LookAt(target, target.up);
 		}
 	}
 }

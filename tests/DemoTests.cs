@@ -18,6 +18,8 @@ public class DemoTests : HostTest
         Assert.Equal(1, Obj("Rotator").transform.forward.x, 2);
         Assert.Equal(-0.5, Obj("Samoflange").transform.forward.y, 1);
         Assert.Equal(1, ((Vector2)Get<Renderer>("Scroller").materials[0].properties["_MainTex"]).x, 1);
+        Do("set Follower cameraFollow.smoothRotation false", "wait 0.1");
+        Assert.True(Obj("Follower").transform.up.y > 0);
     }
 
     [Fact]

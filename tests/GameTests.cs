@@ -161,7 +161,7 @@ public class GameTests : HostTest
     }
 
     [Fact]
-    public void DogFollowsAtItsDistanceSpeedsAndIdlesBeyond30()
+    public void DogFollowsAtItsDistanceSpeedsIdlesBeyond30AndFollowsAgainWithin()
     {
         var dog = Obj("Dog");
         Func<object> speed = () => dog.GetComponent<Animator>().parameters["Speed"];
@@ -177,6 +177,9 @@ public class GameTests : HostTest
         Do("wait 1");
         Assert.True(dog.GetComponent<DogControl>().idling);
         Assert.Equal(at, dog.transform.position);
+        Obj("Player").transform.position = at + new Vector3(0, 0, 20);
+        Do("wait 1");
+        Assert.NotEqual(at, dog.transform.position);
     }
 
     [Fact]

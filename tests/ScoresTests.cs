@@ -65,6 +65,9 @@ public class ScoresTests : HostTest
         Do("load Scores", "call RateBox RatedGoodClicked");
         Assert.Contains("OpenURL: https://play.example/store/game", Printed);
         Assert.False(Obj("RateBox").activeSelf);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Do("load Scores", "call RateBox RatedGoodClicked");
+        Assert.Contains("OpenURL: https://apps.example/game", Printed);
         Do("load Scores", "call RateBox RatedBadClicked");
         Assert.True(Obj("ThanksWindow").activeSelf);
         Assert.False(Obj("RateBox").activeSelf);

@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         static readonly float tanHalfView = (float)Math.Tan(Math.PI / 6);
 
-        public static Camera current { get; internal set; }
-
         public static Camera main
         {
             get { return Engine.Find(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); }
@@ -176,8 +174,8 @@ namespace UnityEngine
     {
         public Material[] materials = new Material[0];
 
-        // Seen by the camera that drew the last frame.
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy && Camera.current && Camera.current.Sees(transform.position); } }
+        // Seen by the main camera.
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy && Camera.main && Camera.main.Sees(transform.position); } }
     }
 
     public class Sprite : Object

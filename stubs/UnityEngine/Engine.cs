@@ -48,6 +48,7 @@ namespace UnityEngine
             nextScene = null;
             Time.time = 0;
             Time.timeScale = 1;
+            Application.platform = RuntimePlatform.Android;
             PlayerPrefs.Reload();
         }
 
@@ -91,7 +92,6 @@ namespace UnityEngine
             Broadcast("FixedUpdate");
             Broadcast("LateUpdate");
             Triggers();
-            Camera.current = Camera.main;
             if (nextScene != null) LoadScene();
         }
 
@@ -245,8 +245,13 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key.ToString()); }
     }
 
+    public enum RuntimePlatform { Android, IPhonePlayer, WP8Player }
+
     public static class Application
     {
+        // The device the game runs on: Android unless the host is started with another.
+        public static RuntimePlatform platform { get; set; }
+
         // The scene is built at the end of the frame; an unknown name loads nothing.
         public static void LoadLevel(string name)
         {
