@@ -34,8 +34,7 @@ public class Database : MonoBehaviour
         bodyBuiler.Append(gameName);
         bodyBuiler.Append("\"}");
 
-        string body = bodyBuiler.ToString();
-        return body;
+        return bodyBuiler.ToString();
     }
 
     WWW BuildWWWRequest(string jsonInput)
@@ -46,8 +45,7 @@ public class Database : MonoBehaviour
         // POST 
         var itemStringJson = Encoding.UTF8.GetBytes(jsonInput);
         // Passing a body makes WWW send a POST with the JSON content type.
-        WWW apiRequest = new WWW(ApiUrl, itemStringJson, headers);
-        return apiRequest;
+        return new WWW(ApiUrl, itemStringJson, headers);
     }
 
     IEnumerator SaveAndDowload(ScoreRecord record)
@@ -67,7 +65,6 @@ public class Database : MonoBehaviour
         print("Recored Saved : " + apiRequest.text);
 
         var jsonString = apiRequest.text;
-        var jo = new JSONObject(jsonString);
 
         ScoresInfo scoreInfo = JsonToScoreInfo(jsonString);
 
@@ -88,26 +85,12 @@ public class Database : MonoBehaviour
         ScoresInfo scoreInfo = new ScoresInfo();
         var jsonObject = new JSONObject(json);
 
-        JSONObject firstRecord = jsonObject.GetField("FirstRecord");
-        JSONObject secondRecord = jsonObject.GetField("SecondRecord");
-        JSONObject thirdRecord = jsonObject.GetField("ThirdRecord");
-        JSONObject beforeRecord = jsonObject.GetField("BeforeRecord");
-        JSONObject currentRecord = jsonObject.GetField("CurrentRecord");
-        JSONObject afterRecord = jsonObject.GetField("AfterRecord");
-
-        ScoreRecord firstRecordObject = GetScoreRecordFromJson(firstRecord);
-        ScoreRecord secondRecordObject = GetScoreRecordFromJson(secondRecord);
-        ScoreRecord thirdRecordObject = GetScoreRecordFromJson(thirdRecord);
-        ScoreRecord beforeRecordObject = GetScoreRecordFromJson(beforeRecord);
-        ScoreRecord currentRecordObject = GetScoreRecordFromJson(currentRecord);
-        ScoreRecord afterRecordObject = GetScoreRecordFromJson(afterRecord);
-
-        scoreInfo.FirstRecord = firstRecordObject;
-        scoreInfo.SecondRecord = secondRecordObject;
-        scoreInfo.ThirdRecord = thirdRecordObject;
-        scoreInfo.BeforeRecord = beforeRecordObject;
-        scoreInfo.CurrentRecord = currentRecordObject;
-        scoreInfo.AfterRecord = afterRecordObject;
+        scoreInfo.FirstRecord = GetScoreRecordFromJson(jsonObject.GetField("FirstRecord"));
+        scoreInfo.SecondRecord = GetScoreRecordFromJson(jsonObject.GetField("SecondRecord"));
+        scoreInfo.ThirdRecord = GetScoreRecordFromJson(jsonObject.GetField("ThirdRecord"));
+        scoreInfo.BeforeRecord = GetScoreRecordFromJson(jsonObject.GetField("BeforeRecord"));
+        scoreInfo.CurrentRecord = GetScoreRecordFromJson(jsonObject.GetField("CurrentRecord"));
+        scoreInfo.AfterRecord = GetScoreRecordFromJson(jsonObject.GetField("AfterRecord"));
 
         return scoreInfo;
     }
@@ -145,7 +128,7 @@ public class Database : MonoBehaviour
         // yields null and is left out of the list.
         if (jsonObject != null && jsonObject.Count == 5)
         {
-            var score = new ScoreRecord()
+            return new ScoreRecord()
             {
                 Score = (int)(jsonObject["Score"].n),
                 Nick = jsonObject["Nick"].str,
@@ -153,8 +136,6 @@ public class Database : MonoBehaviour
                 Date = DateTime.Parse(jsonObject["Date"].str),
                 Id = (int)(jsonObject["Id"].n)
             };
-
-            return score;
         }
 
         return null;
