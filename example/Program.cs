@@ -4,6 +4,6 @@ using System;
 using UnityEngine;
 
 Host.Start();
-if (args.Length > 0) Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[0]);
+if (args.Length > 0) Application.platform = Enum.Parse<RuntimePlatform>(args[0]);
 string line;
 while ((line = Console.ReadLine()) != null) Host.Do(line);

@@ -47,7 +47,6 @@ public class KeyboardInputScript : MonoBehaviour
 			maxLength = textLength;
 		}
 		
-		pos = new Vector3();
 		pos = transform.position;
 		
 		// Hides the input because, by default, the onscreen keyboard shows
